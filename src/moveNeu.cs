@@ -47,7 +47,7 @@ public class moveNeu : MonoBehaviour
         {
             rd.material = pl3;
         }
-        bestTime = PlayerPrefs.GetFloat("bestTime");
+        bestTime = PlayerPrefs.GetFloat("besttime");
         currentTime = 0f;
 
         itemsound = GameObject.Find("SFXItem").GetComponent<AudioSource>();
