@@ -72,9 +72,9 @@ public class Collision
 /// </summary>
 public static class Physics
 {
-    public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+    static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-    public static void Simulate(float step)
+    internal static void Simulate(float step)
     {
         var boxes = Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<BoxCollider>()).Where(c => c.enabled).ToList();
         foreach (var body in Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null).ToList())
