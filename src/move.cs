@@ -51,7 +51,7 @@ public class move : MonoBehaviour
         float moveVertical = Input.GetAxisRaw("Vertical");
         float moveHorizontal = Input.GetAxisRaw("Horizontal");
         Vector3 move = new Vector3(moveHorizontal, 0, moveVertical);
-        rb.AddForce(move);
+        rb.AddForce(move * (Time.deltaTime / Time.fixedDeltaTime));
         
         if (Input.GetButtonDown("Jump") && isGrounded)
         {

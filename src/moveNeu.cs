@@ -17,6 +17,7 @@ public class moveNeu : MonoBehaviour
     public float jumpForce;
 
     public bool isGrounded;
+    private int grounds;
     public int jumps;
     public bool god;
 
@@ -132,18 +133,19 @@ public class moveNeu : MonoBehaviour
         {
             jumps = 0;
             isGrounded = true;
+            grounds++;
         }
     }
 
     /// <summary>
-    /// Leaving ground or goal clears isGrounded, so rolling off an edge still allows a jump from
-    /// the air.
+    /// Leaving the last ground or goal piece touched clears isGrounded, so rolling off an edge
+    /// still allows a jump from the air.
     /// </summary>
     private void OnCollisionExit(Collision collision)
     {
         if (collision.gameObject.CompareTag("ground") || collision.gameObject.CompareTag("ende"))
         {
-            isGrounded = false;
+            isGrounded = --grounds > 0;
         }
     }
 
@@ -233,28 +235,28 @@ public class moveNeu : MonoBehaviour
 
 
                 // Each axis adds a fixed force of speed in its direction, regardless of how far
-                // the stick is pushed.
+                // the stick is pushed, scaled to the frame's share of a physics step.
                 if (Input.GetAxis("Horizontal") > 0)
             {
                 moving = true;
             
-            rb.AddForce(Vector3.right * speed);
+            rb.AddForce(Vector3.right * speed * (Time.deltaTime / Time.fixedDeltaTime));
             }
             else if (Input.GetAxis("Horizontal") < 0)
             {
                 moving = true;
-                rb.AddForce(Vector3.left * speed);
+                rb.AddForce(Vector3.left * speed * (Time.deltaTime / Time.fixedDeltaTime));
 
             }
             if (Input.GetAxis("Vertical") > 0)
             {
                 moving = true;
-                rb.AddForce(Vector3.forward * speed);
+                rb.AddForce(Vector3.forward * speed * (Time.deltaTime / Time.fixedDeltaTime));
             }
             else if (Input.GetAxis("Vertical") < 0)
             {
                 moving = true;
-                rb.AddForce(Vector3.back * speed);
+                rb.AddForce(Vector3.back * speed * (Time.deltaTime / Time.fixedDeltaTime));
 
             }
             // moving drives the dust effect in dustmove.

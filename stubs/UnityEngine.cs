@@ -214,11 +214,12 @@ public class WaitForSeconds
 }
 
 /// <summary>
-/// Every frame lasts the same fixed time.
+/// A frame's length, which the host may change, and the physics step's fixed length.
 /// </summary>
 public static class Time
 {
-    public static readonly float deltaTime = 0.02f;
+    public static float deltaTime = 0.02f;
+    public static readonly float fixedDeltaTime = 0.02f;
 }
 
 /// <summary>
@@ -336,7 +337,7 @@ public static class Engine
     // Builds the scene of the given name; the host sets it.
     public static Action<string> buildScene;
     internal static string nextScene;
-    internal static float clock;
+    internal static float clock, physicsClock;
     internal static readonly List<(IEnumerator routine, float at)> routines = new List<(IEnumerator, float)>();
     internal static readonly List<(GameObject obj, float at)> doomed = new List<(GameObject, float)>();
 
@@ -363,8 +364,12 @@ public static class Engine
                 script.started = true;
                 script.Send("Start");
             }
-            Send("FixedUpdate");
-            Physics.Simulate(Time.deltaTime);
+            // Physics keeps its fixed step, so a frame holds none, one or more steps.
+            for (; physicsClock + Time.fixedDeltaTime <= clock + 1e-5f; physicsClock += Time.fixedDeltaTime)
+            {
+                Send("FixedUpdate");
+                Physics.Simulate(Time.fixedDeltaTime);
+            }
             events?.Invoke();
             events = null;
             Send("Update");

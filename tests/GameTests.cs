@@ -108,6 +108,13 @@ public class GameTests
         Assert.True(ball.rb.velocity.x > 0 && ball.rb.velocity.z < 0);
         Type("frames 1");
         Assert.False(ball.moving);
+        // At twice the frame rate the keys push as hard over the same time.
+        float z = ball.rb.velocity.z;
+        Time.deltaTime = 0.01f;
+        Type("frames 10 W");
+        Time.deltaTime = 0.02f;
+        Type("frames 1");
+        Assert.Equal(z + ball.speed * 0.1f, ball.rb.velocity.z, 3);
     }
 
     [Fact]
