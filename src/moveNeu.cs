@@ -271,7 +271,7 @@ public class moveNeu : MonoBehaviour
             }
         Vector3 velocity = new Vector3(0, 0, 0);
         // The zero vector normalizes to zero, so this sets the velocity to what it already was.
-        rb.velocity = (velocity).normalized * speed + new Vector3(rb.velocity.x, rb.velocity.y, rb.velocity.z);
+        rb.velocity = velocity.normalized * speed + rb.velocity;
 
             if (Input.GetButtonDown("Jump") && isGrounded)
             {
