@@ -23,7 +23,7 @@ public class moveNeu : MonoBehaviour
 
     private GameObject plat1, plat3, plat2, switch1, switch2, switch3;
 
-    private TMP_Text text;
+    private TMP_Text collectedText;
     public bool moving;
     private TMP_Text currentText, bestText;
     private float currentTime, bestTime;
@@ -55,7 +55,7 @@ public class moveNeu : MonoBehaviour
         track = GameObject.Find("track").GetComponent<AudioSource>();
         switchsound = GameObject.Find("switchsound").GetComponent<AudioSource>();
         win = GameObject.Find("win").GetComponent<AudioSource>();
-        text = GameObject.Find("collected").GetComponent<TMP_Text>();
+        collectedText = GameObject.Find("collected").GetComponent<TMP_Text>();
 
         bestText = GameObject.Find("bestTime").GetComponent<TMP_Text>();
         currentText = GameObject.Find("currentTime").GetComponent<TMP_Text>();
@@ -154,11 +154,11 @@ public class moveNeu : MonoBehaviour
         itemsound.Play();
 
         collected++;
-        text.text = "Collected: " + collected.ToString() + " / 30";
+        collectedText.text = "Collected: " + collected.ToString() + " / 30";
         // Using >= keeps the text green even if the count somehow passes 30.
         if (collected >= 30)
         {
-            text.color = Color.green;
+            collectedText.color = Color.green;
         }
     }
 
